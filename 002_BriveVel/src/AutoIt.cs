@@ -1,0 +1,45 @@
+using System;
+
+namespace BriveVel
+{
+    public class AutoIt : Sender
+    {
+
+        /// <summary>
+        /// Static, yet set only by the constructor: WinActivate and WinWait need an AutoIt instance
+        /// to have been created first.
+        /// </summary>
+        static AutoItX3Lib.AutoItX3 au3;
+
+        public AutoIt()
+        {
+            au3 = new AutoItX3Lib.AutoItX3();
+        }
+
+        /// <summary>
+        /// The flag is passed to AutoIt Send as 0 for false and 1 for true.
+        /// </summary>
+        public void send(String keys, Boolean flag)
+        {
+            AutoItX3Lib.IAutoItX3 aux3 = au3;
+            aux3.Send(keys, Convert.ToInt32(flag));
+        }
+
+        public static void WinActivate(String title, String text)
+        {
+            AutoItX3Lib.IAutoItX3 aux3 = au3;
+            aux3.WinActivate(title, text);
+
+        }
+        public static int WinWait(String title, String text, int timeoutSecondes)
+        {
+            AutoItX3Lib.IAutoItX3 aux3 = au3;
+            return aux3.WinWait(title, text, timeoutSecondes);
+
+        }
+
+        [System.Runtime.InteropServices.DllImport("AutoItX3.dll", EntryPoint = "AU3_Send")]
+        static extern void AU3_Send(string keys, bool flag);
+
+    }
+}

@@ -1,0 +1,4 @@
+namespace BriveVel.keyboard
+{
+    using System.Windows.Controls;
+}
