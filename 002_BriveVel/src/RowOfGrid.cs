@@ -44,7 +44,7 @@ namespace BriveVel
         {
             Image startIcon = new Image();
             startIcon.Width = 16;
-            Uri resourceUri = new Uri("/EasyKB;component/images/" + imagename, UriKind.Relative);
+            Uri resourceUri = new Uri("/BriveVel;component/images/" + imagename, UriKind.Relative);
             startIcon.Source = new System.Windows.Media.Imaging.BitmapImage(resourceUri);
             if (File.Exists("images/" + imagename))
             {

@@ -143,7 +143,7 @@ namespace BriveVel
             Image imgNew = new Image();
 
             imgNew.Width = width;
-            Uri s = new Uri("/VALTAVO;component/images/" + imagename, UriKind.Relative);
+            Uri s = new Uri("/BriveVel;component/images/" + imagename, UriKind.Relative);
             imgNew.Source = new BitmapImage(s);
 
             if (File.Exists("images/" + imagename))

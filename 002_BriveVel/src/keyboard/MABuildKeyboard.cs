@@ -340,7 +340,7 @@ namespace BriveVel.keyboard
             }
             // Leaves the panel one row high and zero wide. It also empties the shared list, so
             // later Add calls start a fresh keyboard.
-            keysRow1.Height = BriveVel.keyboard.Key.HEIGHT;
+            keysRow1.Height = Key.HEIGHT;
             keysRow1.Width = 0;
             keysList.RemoveRange(0, keysList.Count);
         }
