@@ -297,7 +297,8 @@ namespace BriveVel
         }
         /// <summary>
         /// Removes this row's five cells. Each RemoveAt shifts the rest down, so the same index
-        /// reaches the next cell each time.
+        /// reaches the next cell each time. Every later cell then moves up one row, so the rows
+        /// stay numbered without a gap and add's insertion index still holds.
         /// </summary>
         private void RemoveElem(Object sender, RoutedEventArgs e)
         {
@@ -307,6 +308,11 @@ namespace BriveVel
             grid.Children.RemoveAt(selectItem);
             grid.Children.RemoveAt(selectItem);
             grid.Children.RemoveAt(selectItem);
+            for (int i = selectItem; i < grid.Children.Count; i++)
+            {
+                UIElement ui = grid.Children[i];
+                Grid.SetRow(ui, Grid.GetRow(ui) - 1);
+            }
             updateNitem();
         }
 

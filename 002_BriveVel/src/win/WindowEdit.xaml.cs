@@ -8,8 +8,8 @@ using BriveVel.keyboard;
 namespace BriveVel.win
 {
     /// <summary>
-    /// Keyboard editor: one RowOfGrid a key, under a title row. Apply hands the edited keys to
-    /// UIControl.
+    /// Keyboard editor: one RowOfGrid a key, then the editor's controls as the grid's last row.
+    /// Apply hands the edited keys to UIControl.
     /// </summary>
     public partial class WindowEdit : Window
     {
@@ -35,6 +35,14 @@ namespace BriveVel.win
             {
                 row = new RowOfGrid(grid, nbItems, uicontrol).addKey(row, key.duplicate());
             }
+            // Key row N holds children (N-1)*5 to (N-1)*5+4, so the five controls move after the
+            // keys, on the row after the last key; updateNitem leaves them out of the count.
+            foreach (UIElement tool in new UIElement[] { labelNbRows, nbRows, nbItems, btApply, btClose })
+            {
+                grid.Children.Remove(tool);
+                grid.Children.Add(tool);
+                Grid.SetRow(tool, row);
+            }
         }
 
         private void Apply_Click(object sender, RoutedEventArgs e)
@@ -49,11 +57,19 @@ namespace BriveVel.win
             {
                 k.rows2[i] = new KeyDefinitionSerialized();
                 k.rows2[i].keytype = rows[i].keyType;
-                k.rows2[i].values = new string[] { rows[i].tblv.Text, rows[i].tbuv.Text };
-                k.rows2[i].sentValues = new string[] { rows[i].tbls.Text, rows[i].tbus.Text };
+                k.rows2[i].values = valuesOf(rows[i].tblv.Text, rows[i].tbuv.Text);
+                k.rows2[i].sentValues = valuesOf(rows[i].tbls.Text, rows[i].tbus.Text);
             }
             uicontrol.ApplyNewKeys(k);
             Close();
+        }
+
+        /// <summary>
+        /// An empty upper box is left out, so a one-value key stays one-value.
+        /// </summary>
+        private static string[] valuesOf(string lower, string upper)
+        {
+            return String.IsNullOrEmpty(upper) ? new string[] { lower } : new string[] { lower, upper };
         }
 
         private void Close_Click(object sender, RoutedEventArgs e)
