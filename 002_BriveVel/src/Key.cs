@@ -716,7 +716,7 @@ New StackPanel with a black border written in normal letter with a possible sub-
             lock (this)
             {
                 // A backspace removes the whole last piece, or one character if there is none. For
-                // example, word "abc" with prevword "c" becomes "ab".
+                // example, word "abc" with prevword "c" becomes "ab", and a further backspace "a".
                 if (s.CompareTo("{BACKSPACE}") == 0)
                 {
                     int nb = 1;
@@ -725,6 +725,7 @@ New StackPanel with a black border written in normal letter with a possible sub-
                     {
                         word = word.Substring(0, word.Length - nb);
                     }
+                    prevword = "";
                     Debug.WriteLine("Erase " + nb + " character(s) into word ");
                 }
                 else

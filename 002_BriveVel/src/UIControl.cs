@@ -372,13 +372,13 @@ namespace BriveVel
             KeyDefinition[] kbRows = { 
 
                 // line 1
-                new KeyDefinition(new string[] { "`", "~" }, new string[] { "²", "{~}" }), 
+                new KeyDefinition(new string[] { "`", "~" }, new string[] { "`", "{~}" }), 
                 new KeyDefinition(new string[] { "1", "!" }, new string[] { "1", "{!}" }),
                 new KeyDefinition(new string[] { "2", "@" }),
                 new KeyDefinition(new string[] { "3", "#" }, new string[] { "3", "{#}" }),
                 new KeyDefinition(new string[] { "4", "$" }),
                 new KeyDefinition(new string[] { "5", "%" }),
-                new KeyDefinition(new string[] { "6", "^" }),
+                new KeyDefinition(new string[] { "6", "^" }, new string[] { "6", "{^}" }),
                 new KeyDefinition(new string[] { "7", "&" }),
                 new KeyDefinition(new string[] { "8", "*" }),
                 new KeyDefinition(new string[] { "9", "(" }),
@@ -400,7 +400,7 @@ namespace BriveVel
                 new KeyDefinition(new string[] { "и", "И" }),
                 new KeyDefinition(new string[] { "о", "О" }),
                 new KeyDefinition(new string[] { "п", "П" }),
-                new KeyDefinition(new string[] { "[", "{" }, new string[] { "{^}", "{{}" }),
+                new KeyDefinition(new string[] { "[", "{" }, new string[] { "[", "{{}" }),
                 new KeyDefinition(new string[] { "]", "}" }, new string[] { "]", "{}}" }),
 
                 // line 3
@@ -460,13 +460,13 @@ namespace BriveVel
             KeyDefinition[] kbRows = { 
             
                 // line 1
-                new KeyDefinition(new string[]{"`","~"}, new string[] {"²","{~}"}),
+                new KeyDefinition(new string[]{"`","~"}, new string[] {"`","{~}"}),
                 new KeyDefinition(new string[]{"1","!"}, new string[] {"1","{!}"}),
                 new KeyDefinition(new string[]{"2","@"}),
                 new KeyDefinition(new string[]{"3","#"}, new string[] {"3","{#}"}),
                 new KeyDefinition(new string[]{"4","$"}),
                 new KeyDefinition(new string[]{"5","%"}),
-                new KeyDefinition(new string[]{"6","^"}),
+                new KeyDefinition(new string[]{"6","^"}, new string[] {"6","{^}"}),
                 new KeyDefinition(new string[]{"7","&"}),
                 new KeyDefinition(new string[]{"8","*"}),
                 new KeyDefinition(new string[]{"9","("}),
@@ -488,7 +488,7 @@ namespace BriveVel
                 new KeyDefinition(new string[]{"i","I"}),
                 new KeyDefinition(new string[]{"o","O"}),
                 new KeyDefinition(new string[]{"p","P"}),
-                new KeyDefinition(new string[]{"[","{"}, new string[] {"{^}","{{}"}),
+                new KeyDefinition(new string[]{"[","{"}, new string[] {"[","{{}"}),
                 new KeyDefinition(new string[]{"]","}"},  new string[] {"]","{}}"}),
 
                 // line 3
@@ -1057,7 +1057,7 @@ namespace BriveVel
             }  //end for
             currentKeyboard.AddToWrapPanel(wrappanel);
             mainWindow.setSize(wrappanel);
-            mainWindow.setKeyboardnum((indice + 1) + "/" + keyboardList.Count);
+            mainWindow.setKeyboardnum((indexKB + 1) + "/" + keyboardList.Count);
 
         }
 
@@ -1379,7 +1379,8 @@ namespace BriveVel
                 newk.rows2[i] = ele;
             }
             keyboardList.Add(newk);
-            InitializeKeys(wrappanel, keyboardList.Count - 1); // index last
+            indexKB = keyboardList.Count - 1; // index last
+            InitializeKeys(wrappanel, indexKB);
             undoRetro();
         }
 
