@@ -31,9 +31,13 @@ namespace MAsetup
         {
             try {
                 Process[] ps = Process.GetProcessesByName( processName );
-                // One failing Kill stops the loop, leaving the rest of the matching processes
-                // running.
-                foreach (var p in ps) { p.Kill(); }
+                // A failing Kill is reported and the loop goes on to the rest of the matching
+                // processes.
+                foreach (var p in ps)
+                {
+                    try { p.Kill(); }
+                    catch (Exception e) { Console.WriteLine("Error Kill " + e.Message); }
+                }
             }
             catch (Exception e) {
                 Console.WriteLine("Error Kill " + e.Message);
