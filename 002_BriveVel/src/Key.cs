@@ -30,7 +30,7 @@ New StackPanel with a black border written in normal letter with a possible sub-
         /// This is the repeat gate. True means no repeat is running, and it must be true before a
         /// new one can start.
         /// </summary>
-        public static bool noRepetitionKey = true;
+        public static volatile bool noRepetitionKey = true;
         /// <summary>
         /// While this is false, every send is replaced by a call to checklicense. checklicense must
         /// be assigned through setCheckLicense before that happens.
@@ -490,6 +490,8 @@ New StackPanel with a black border written in normal letter with a possible sub-
                 {
                     this.SetValue(StackPanel.BackgroundProperty, Brushes.Black);
                     bd.Visibility = System.Windows.Visibility.Visible;
+                    // build already added the handler; removing it first keeps it to one.
+                    Mouse.RemoveMouseDownHandler(this, MouseDownHandler);
                     Mouse.AddMouseDownHandler(this, MouseDownHandler);
                 }
             }
@@ -532,9 +534,10 @@ New StackPanel with a black border written in normal letter with a possible sub-
             double rap = (HEIGHT) / 30.0;
             this.fontSize = (int)(10 * rap);
             this.action = action;
-            // Integer division rounds the width down to whole units. For "Hello" with fontSize 10
-            // and WIDTH 30, (6 × 10) / 30 = 2, so the width is 60.
-            this.Width = WIDTH * Math.Abs((value.Length + 1) * fontSize / WIDTH);
+            // Integer division rounds the width down to whole units, and one unit is the least. For
+            // "Hello" with fontSize 10 and WIDTH 30, (6 × 10) / 30 = 2, so the width is 60; "X"
+            // gives 0 and so 30.
+            this.Width = WIDTH * Math.Max(1, Math.Abs((value.Length + 1) * fontSize / WIDTH));
             build(ks, new String[] { value }, null, action);
         }
 
@@ -560,7 +563,7 @@ New StackPanel with a black border written in normal letter with a possible sub-
             bd.Margin = new Thickness(2);
             LinearGradientBrush brushbd = new LinearGradientBrush();
             brushbd.StartPoint = new Point(0, 1);
-            brushbd.StartPoint = new Point(0, 0);
+            brushbd.EndPoint = new Point(0, 0);
             GradientStopCollection gsc = new GradientStopCollection();
             GradientStop gs = new GradientStop();
             gs.Color = Colors.DarkCyan;
@@ -589,8 +592,8 @@ New StackPanel with a black border written in normal letter with a possible sub-
             txt2.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
             txt2.VerticalAlignment = System.Windows.VerticalAlignment.Center;
             txt2.FontSize = this.fontSize;
-            if (WIDTH >= 30) txt2.FontWeight = FontWeights.Bold;
-            else if (WIDTH > 40) txt2.FontWeight = FontWeights.ExtraBold;
+            if (WIDTH > 40) txt2.FontWeight = FontWeights.ExtraBold;
+            else if (WIDTH >= 30) txt2.FontWeight = FontWeights.Bold;
             else txt2.FontWeight = FontWeights.Normal;
             if (this.values != null && this.values.Length > 0)
             {
@@ -837,8 +840,8 @@ New StackPanel with a black border written in normal letter with a possible sub-
         }
 
         /// <summary>
-        /// When there are no sent strings, this returns a two-slot copy of the labels. Any slot
-        /// without a label stays null.
+        /// When there are no sent strings, this returns a two-slot copy of the first two labels.
+        /// Any slot without a label stays null.
         /// </summary>
         public string[] getSentValues()
         {
@@ -846,7 +849,7 @@ New StackPanel with a black border written in normal letter with a possible sub-
             if (ksvalues == null && keyType != KEYTYPE_SHIFT && keyType != KEYTYPE_SPECIFIC)
             {
                 vals = new string[2];
-                for (int i = 0; (values != null && i < values.Length); i++)
+                for (int i = 0; (values != null && i < values.Length && i < vals.Length); i++)
                 {
                     vals[i] = values[i];
                 }

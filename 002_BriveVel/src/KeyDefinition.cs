@@ -19,7 +19,7 @@ namespace BriveVel
             result += "<keytype>" + keytype + "</keytype>\n";
             if (values != null)
             {
-                result += "<nbv>" + values.Length + "</nbv>";
+                result += "<nbv>" + values.Length + "</nbv>\n";
                 foreach (string v in values)
                 {
                     result += "<v>" + v + "</v>\n";

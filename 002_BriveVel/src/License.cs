@@ -684,43 +684,46 @@ namespace BriveVel
                 String[] ids_bios = getProductIDbiosID();
                 String fullurl = url + "&oem=" + UrlEncode(ids_bios[0]) + "&osversion=" + UrlEncode(getMajorMinor()) + "&bios=" + UrlEncode(ids_bios[1]) + "&version=" + currentVersion;
                 Debug.WriteLine("URL " + fullurl);
-                XmlTextReader textReader = new XmlTextReader(fullurl);
-                textReader.DtdProcessing = DtdProcessing.Prohibit;
-                textReader.XmlResolver = null;
-                // Read until end of file
-                while (textReader.Read())
+                // The reader opened the connection, so disposing it closes the response.
+                using (XmlTextReader textReader = new XmlTextReader(fullurl))
                 {
-                    XmlNodeType nType = textReader.NodeType;
-                    // if node type is an element
-                    if (nType == XmlNodeType.Element)
+                    textReader.DtdProcessing = DtdProcessing.Prohibit;
+                    textReader.XmlResolver = null;
+                    // Read until end of file
+                    while (textReader.Read())
                     {
-                        Debug.WriteLine("Read " + textReader.Name);
-                        // <version> : return 
-                        if (textReader.Name.CompareTo("version") == 0)
+                        XmlNodeType nType = textReader.NodeType;
+                        // if node type is an element
+                        if (nType == XmlNodeType.Element)
                         {
-                            String ret = textReader.ReadInnerXml();
+                            Debug.WriteLine("Read " + textReader.Name);
+                            // <version> : return 
+                            if (textReader.Name.CompareTo("version") == 0)
+                            {
+                                String ret = textReader.ReadInnerXml();
 
-                            Debug.WriteLine("Site return => " + ret);
-                            double site1 = Convert.ToDouble(ret.Replace(".", ""));
-                            double current = Convert.ToDouble((currentVersion.Replace(".", "")));
+                                Debug.WriteLine("Site return => " + ret);
+                                double site1 = Convert.ToDouble(ret.Replace(".", ""));
+                                double current = Convert.ToDouble((currentVersion.Replace(".", "")));
 
-                            if (current < site1)
-                                return (License.UPDATE_TO_UPDATE);
+                                if (current < site1)
+                                    return (License.UPDATE_TO_UPDATE);
 
-                            return (License.UPDATE_UPDATED);
+                                return (License.UPDATE_UPDATED);
+                            }
                         }
-                    }
-                    // If node type is an attribute
-                    else if (nType == XmlNodeType.Attribute)
-                    {
-                    }
-                    // If node type is a text
-                    else if (nType == XmlNodeType.Text)
-                    {
-                    }
-                    // If the node type is an end element
-                    else if (nType == XmlNodeType.EndElement)
-                    {
+                        // If node type is an attribute
+                        else if (nType == XmlNodeType.Attribute)
+                        {
+                        }
+                        // If node type is a text
+                        else if (nType == XmlNodeType.Text)
+                        {
+                        }
+                        // If the node type is an end element
+                        else if (nType == XmlNodeType.EndElement)
+                        {
+                        }
                     }
                 }
                 Debug.WriteLine("License BADNETWORK");

@@ -312,7 +312,9 @@ namespace BriveVel
 
       // With no spelling error the popup stays hidden, as popup_empty left it, and the window
       // keeps its size.
-      SpellingError error = myTBsuggestionDup.GetSpellingError(myTBsuggestionDup.CaretIndex);
+      // Setting Text puts the copy's caret at 0, so the word is looked up at the input box's caret:
+      // the character before it is the last one typed.
+      SpellingError error = myTBsuggestionDup.GetSpellingError(Math.Max(0, myTBsuggestion.CaretIndex - 1));
       if (error!=null){
         int j=0;
         // Suggestions alternate columns, odd ones left and even ones right, so five suggestions

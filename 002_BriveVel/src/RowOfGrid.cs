@@ -437,7 +437,7 @@ namespace BriveVel
                 Border b12 = new Border();
                 b12.Padding = new Thickness(0);
                 b12.Child = elem;
-                if (column == 5)
+                if (column == 4)
                     b12.Style = (Style)Application.Current.FindResource("myTableTDR");
                 else
                     b12.Style = (Style)Application.Current.FindResource("myTableTDN");

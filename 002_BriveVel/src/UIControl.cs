@@ -42,8 +42,8 @@ namespace BriveVel
         public const int NBDAYSBEFOREREINST = 10;
 
         public string currentVersion = "1.02";
-        public string urlUpdate = "http://software-vendor.example/newVersionBriveVel.php?action=currentversion";
-        public string downloadUri = "http://software-vendor.example/brivevel/pub/setup.exe";
+        public string urlUpdate = "https://software-vendor.example/newVersionBriveVel.php?action=currentversion";
+        public string downloadUri = "https://software-vendor.example/brivevel/pub/setup.exe";
         public string registrationUri = "http://software-vendor.example/newVersionBriveVel.php?action=";
 
         public const string URL_SITE = "http://software-vendor.example";
@@ -908,8 +908,7 @@ namespace BriveVel
         public void resetRetro()
         { // restore countdown start
             Debug.WriteLine("resetRetro()");
-            lock (this) { }
-            counterRetro = currentKeyboard.getRetro(); // pour clavier, default "R" key
+            lock (this) { counterRetro = currentKeyboard.getRetro(); } // pour clavier, default "R" key
             mainWindow.Opacity = 1;
             mainWindow.Show();
             Debug.WriteLine("isHide= " + mainWindow.Visibility);
@@ -918,9 +917,8 @@ namespace BriveVel
 
         public void setRetro(int counterRetro)
         { // restore counterRetro
-            lock (this) { }
             Debug.WriteLine("setRetro(" + counterRetro + ")");
-            this.counterRetro = counterRetro;
+            lock (this) { this.counterRetro = counterRetro; }
         }
 
 
@@ -952,14 +950,14 @@ namespace BriveVel
 
         public void decreaseCounterRetro()
         {
-            lock (this) { }
-            counterRetro--;
+            lock (this) { counterRetro--; }
         }
 
         public void startRetro()
         {
             // do retro
             Thread threadRetro = new Thread(loopRetro);
+            threadRetro.IsBackground = true; // ends with the application
             threadRetro.Start();
 
 
@@ -1265,6 +1263,9 @@ namespace BriveVel
                 {
                     keyboardsExported = (KeyboardsExported)reader.Deserialize(safeXmlReader(file));
                 }
+                // A file with no keyboard leaves the current ones in place.
+                if (keyboardsExported.keyboards == null || keyboardsExported.keyboards.Length == 0)
+                    throw new InvalidDataException("No keyboard in " + filename);
                 keyboardList.RemoveRange(0, keyboardList.Count);
                 for(int i=0;i<keyboardsExported.keyboards.Length; i++)
                 {
