@@ -1,4 +1,0 @@
-namespace BriveVel.keyboard
-{
-    using System.Windows.Controls;
-}
