@@ -238,9 +238,9 @@ namespace BriveVel
         private KeyboardSerialized kbMath()
         {
 
-            KeyboardSerialized k5 = new KeyboardSerialized();
-            k5.nbKeyByRows = 21; // => 15 KEYS by ROW + 6 transversales
-            k5.retro = 60;
+            KeyboardSerialized keyboard = new KeyboardSerialized();
+            keyboard.nbKeyByRows = 21; // => 15 KEYS by ROW + 6 transversales
+            keyboard.retro = 60;
             KeyDefinition[] kbRows = { 
                 new KeyDefinition(new string[] { "°", "" }, new string[] { "°", "" }), 
                 new KeyDefinition(new string[] { "¹", "" }, new string[] { "¹", "" }), 
@@ -351,24 +351,23 @@ namespace BriveVel
 
 
             };
-            KeyDefinition[] kb = kbRows;
-            k5.rows2 = new KeyDefinitionSerialized[kb.Length];
+            keyboard.rows2 = new KeyDefinitionSerialized[kbRows.Length];
 
-            for (int i = 0; i < kb.Length; i++)
+            for (int i = 0; i < kbRows.Length; i++)
             {
-                k5.rows2[i] = kb[i].toSerialized();
+                keyboard.rows2[i] = kbRows[i].toSerialized();
             }//end for
-            return k5;
+            return keyboard;
         }
 
 
 
         private KeyboardSerialized kbCyrillique()
         {
-            KeyboardSerialized k3 = new KeyboardSerialized();
+            KeyboardSerialized keyboard = new KeyboardSerialized();
 
-            k3.nbKeyByRows = 14; // => 13 KEYS by ROW + 1 transversales
-            k3.retro = 60;
+            keyboard.nbKeyByRows = 14; // => 13 KEYS by ROW + 1 transversales
+            keyboard.retro = 60;
             KeyDefinition[] kbRows = { 
 
                 // line 1
@@ -440,23 +439,22 @@ namespace BriveVel
                 new KeyDefinition(new string[] { ".                         ." }, new string[] {  "{SPACE}" }),
                 new KeyDefinition(Key.KEYTYPE_ENTER) // no position => to the end
             };
-            KeyDefinition[] kb = kbRows;
-            k3.rows2 = new KeyDefinitionSerialized[kb.Length];
+            keyboard.rows2 = new KeyDefinitionSerialized[kbRows.Length];
 
-            for (int i = 0; i < kb.Length; i++)
+            for (int i = 0; i < kbRows.Length; i++)
             {
-                k3.rows2[i] = kb[i].toSerialized();
+                keyboard.rows2[i] = kbRows[i].toSerialized();
             }//end for
-            return k3;
+            return keyboard;
         }
 
 
         private KeyboardSerialized kbQwerty()
         {
-            KeyboardSerialized k2 = new KeyboardSerialized();
+            KeyboardSerialized keyboard = new KeyboardSerialized();
 
-            k2.nbKeyByRows = 14; // => 13 KEYS by ROW + 1 transversales
-            k2.retro = 60;
+            keyboard.nbKeyByRows = 14; // => 13 KEYS by ROW + 1 transversales
+            keyboard.retro = 60;
             KeyDefinition[] kbRows = { 
             
                 // line 1
@@ -530,22 +528,21 @@ namespace BriveVel
 
 
             };
-            KeyDefinition[] kb = kbRows;
-            k2.rows2 = new KeyDefinitionSerialized[kb.Length];
+            keyboard.rows2 = new KeyDefinitionSerialized[kbRows.Length];
 
-            for (int i = 0; i < kb.Length; i++)
+            for (int i = 0; i < kbRows.Length; i++)
             {
-                k2.rows2[i] = kb[i].toSerialized();
+                keyboard.rows2[i] = kbRows[i].toSerialized();
             }//end for
-            return k2;
+            return keyboard;
         }
 
         private KeyboardSerialized kbAzerty()
         {
 
-            KeyboardSerialized k1 = new KeyboardSerialized();
-            k1.nbKeyByRows = 16; // => 12 KEYS by ROW + 4 transversales
-            k1.retro = 60;
+            KeyboardSerialized keyboard = new KeyboardSerialized();
+            keyboard.nbKeyByRows = 16; // => 12 KEYS by ROW + 4 transversales
+            keyboard.retro = 60;
             KeyDefinition[] kbRows = { 
             
                 // line 1
@@ -655,23 +652,22 @@ namespace BriveVel
 
             
             };
-            KeyDefinition[] kb = kbRows;
-            k1.rows2 = new KeyDefinitionSerialized[kb.Length];
+            keyboard.rows2 = new KeyDefinitionSerialized[kbRows.Length];
 
-            for (int i = 0; i < kb.Length; i++)
+            for (int i = 0; i < kbRows.Length; i++)
             {
-                k1.rows2[i] = kb[i].toSerialized();
+                keyboard.rows2[i] = kbRows[i].toSerialized();
             }//end for
-            return k1;
+            return keyboard;
         }
 
 
         private KeyboardSerialized kbArabe()
         {
 
-            KeyboardSerialized k4 = new KeyboardSerialized();
-            k4.nbKeyByRows = 16; // => 12 KEYS by ROW + 4 transversales
-            k4.retro = 60;
+            KeyboardSerialized keyboard = new KeyboardSerialized();
+            keyboard.nbKeyByRows = 16; // => 12 KEYS by ROW + 4 transversales
+            keyboard.retro = 60;
 
             KeyDefinition[] kbRows = { 
             
@@ -809,16 +805,15 @@ namespace BriveVel
 
 
             };
-            KeyDefinition[] kb = kbRows;
-            k4.rows2 = new KeyDefinitionSerialized[kb.Length];
+            keyboard.rows2 = new KeyDefinitionSerialized[kbRows.Length];
 
-            for (int i = 0; i < kb.Length; i++)
+            for (int i = 0; i < kbRows.Length; i++)
             {
-                k4.rows2[i] = kb[i].toSerialized();
+                keyboard.rows2[i] = kbRows[i].toSerialized();
             }
 
             //end for
-            return k4;
+            return keyboard;
         }
 
 
@@ -840,18 +835,18 @@ namespace BriveVel
 
         public void setNullAction()
         {
-            ListWindows foo = new ListWindows();
-            foo.getCurrent();
+            ListWindows listWindows = new ListWindows();
+            listWindows.getCurrent();
             Debug.WriteLine("setNullAction()");
-            foo.listHWND();
+            listWindows.listHWND();
         }
 
 
 
-        public void ApplyNewKeys(KeyboardSerialized rows1)
+        public void ApplyNewKeys(KeyboardSerialized keyboard)
         {
             resetRetro();
-            keyboardList[indexKB] = rows1;
+            keyboardList[indexKB] = keyboard;
             InitializeKeys(wrappanel, indexKB);
             undoRetro();
             Edit_Closed();
@@ -864,7 +859,7 @@ namespace BriveVel
         }
         private void opacityEffectOff(int nbstep, int i)
         { // called every 20 ms
-            mainWindow.Opacity = ((double)(nbstep - i - 1) / (double)nbstep);
+            mainWindow.Opacity = ((double)(nbstep - i - 1) / nbstep);
             if (i == (nbstep - 1))
             {
                 Debug.WriteLine("opacityEffectOff (1) = " + i);
@@ -882,7 +877,7 @@ namespace BriveVel
                 mainWindow.Show();
                 Debug.WriteLine("isHide= " + mainWindow.Visibility);
             }
-            mainWindow.Opacity = ((double)(i + 1) / (double)nbstep);
+            mainWindow.Opacity = ((double)(i + 1) / nbstep);
         }
 
 
@@ -900,9 +895,9 @@ namespace BriveVel
         {
             Debug.WriteLine("undoRetro()");
             // undo retro
-            MyEffect myeffect2 = new MyEffect();
+            MyEffect myeffect = new MyEffect();
             Action<int, int> delegateCallback = this.opacityEffectOn;
-            myeffect2.MyEffectAsync(20, mainWindow, delegateCallback); // function named effect
+            myeffect.MyEffectAsync(20, mainWindow, delegateCallback); // function named effect
         }
 
         public void resetRetro()
@@ -1007,13 +1002,13 @@ namespace BriveVel
                 indexKB = 0;
             }
 
-            KeyboardSerialized rows1 = (KeyboardSerialized)keyboardList[indexKB];
+            KeyboardSerialized keyboard = (KeyboardSerialized)keyboardList[indexKB];
 
 
             if (currentKeyboard == null)
             {
-                CKeySender keysd = new CKeySender();
-                currentKeyboard = new MABuildKeyboard(keysd);
+                CKeySender keySender = new CKeySender();
+                currentKeyboard = new MABuildKeyboard(keySender);
                 currentKeyboard.PropertyChanged += new PropertyChangedEventHandler(keyboardEvent);
             }
             else
@@ -1024,16 +1019,16 @@ namespace BriveVel
 
 
 
-            if (rows1.rows2 != null && rows1.rows2.Length > 0)
+            if (keyboard.rows2 != null && keyboard.rows2.Length > 0)
             {
-                currentKeyboard.setNbKeysByRow(rows1.nbKeyByRows);
-                currentKeyboard.setRetro(rows1.retro);
-                this.setRetro(rows1.retro);
+                currentKeyboard.setNbKeysByRow(keyboard.nbKeyByRows);
+                currentKeyboard.setRetro(keyboard.retro);
+                this.setRetro(keyboard.retro);
             }
 
-            for (int row = 0; rows1.rows2 != null && row < rows1.rows2.Length; row++)
+            for (int row = 0; keyboard.rows2 != null && row < keyboard.rows2.Length; row++)
             {
-                KeyDefinitionSerialized krow = rows1.rows2[row];
+                KeyDefinitionSerialized krow = keyboard.rows2[row];
                 String[] flatLetters = krow.values;
                 if (krow.keytype == Key.KEYTYPE_STANDARD)
                 {
@@ -1067,7 +1062,7 @@ namespace BriveVel
             Key k = new Key();
             if (k.decreaseSize())
             {
-                int diffsize = (int)(currentKeyboard.nbRows(wrappanel) * Key.STEPSIZE) + 8;
+                int diffsize = currentKeyboard.nbRows(wrappanel) * Key.STEPSIZE + 8;
                 mainWindow.Left += diffsize;
                 mainWindow.Top += diffsize;
                 userPref.setValue("size", k.getSize() + "");
@@ -1081,7 +1076,7 @@ namespace BriveVel
             Key k = new Key();
             if (k.increaseSize())
             {
-                int diffsize = (int)(currentKeyboard.nbRows(wrappanel) * Key.STEPSIZE) + 8;
+                int diffsize = currentKeyboard.nbRows(wrappanel) * Key.STEPSIZE + 8;
                 mainWindow.Left -= diffsize;
                 mainWindow.Top -= diffsize;
                 userPref.setValue("size", k.getSize() + "");
@@ -1131,10 +1126,10 @@ namespace BriveVel
             int i = 0;
             for (i = 0; i < keyboardList.Count; i++)
             {
-                KeyboardSerialized rows1 = (KeyboardSerialized)keyboardList[i];
+                KeyboardSerialized keyboard = (KeyboardSerialized)keyboardList[i];
                 XmlSerializer writer = new XmlSerializer(typeof(KeyboardSerialized));
                 StreamWriter file = new StreamWriter(FullPathXMLfiles + i + ".xml");
-                writer.Serialize(file, rows1);
+                writer.Serialize(file, keyboard);
                 file.Close();
             }
             if (File.Exists(FullPathXMLfiles + i + ".xml"))
@@ -1188,16 +1183,16 @@ namespace BriveVel
         }
         public Boolean changeRepeat_Chars()
         {
-            Boolean ptr = userPref.getValue("repeat", false);
-            if (ptr)
+            Boolean repeat = userPref.getValue("repeat", false);
+            if (repeat)
             {
-                ptr = false;
+                repeat = false;
             }
             else
             {
-                ptr = true;
+                repeat = true;
             }
-            userPref.setValue("repeat", ptr + "");
+            userPref.setValue("repeat", repeat + "");
             return (getRepeat_Chars());
         }
 
@@ -1223,8 +1218,7 @@ namespace BriveVel
                     using (StreamReader file = new StreamReader(FullPathXMLfiles + i + ".xml"))
                     {
                         //LOADING
-                        KeyboardSerialized obj = new KeyboardSerialized();
-                        obj = (KeyboardSerialized)reader.Deserialize(safeXmlReader(file));
+                        KeyboardSerialized obj = (KeyboardSerialized)reader.Deserialize(safeXmlReader(file));
                         keyboardList.Add(obj);
                         // END LOADING in keyboardList
                     }
@@ -1317,8 +1311,7 @@ namespace BriveVel
 
             for(int i = 0 ; i<keyboardList.Count; i++)
             {
-                KeyboardSerialized rows1 = (KeyboardSerialized)keyboardList[i];
-                keyboardsExported.keyboards[i] = rows1;
+                keyboardsExported.keyboards[i] = (KeyboardSerialized)keyboardList[i];
             }
                 
             Boolean blnSucess = true;
@@ -1388,47 +1381,47 @@ namespace BriveVel
 
         public static void warningMessage(String title, String message)
         {
-            WindowBox foo = new WindowBox();
-            foo.messageBox(title, message, 2);
-            foo.Show();
+            WindowBox windowBox = new WindowBox();
+            windowBox.messageBox(title, message, WindowBox.WINDOW_BOX_WARNING);
+            windowBox.Show();
         }
 
         public static void errorMessage(String title, String message)
         {
-            WindowBox foo = new WindowBox();
-            foo.messageBox(title, message, 1);
-            foo.Show();
+            WindowBox windowBox = new WindowBox();
+            windowBox.messageBox(title, message, WindowBox.WINDOW_BOX_ERROR);
+            windowBox.Show();
         }
         public static void copyrightMessage(String title)
         {
-            WindowBox foo = new WindowBox();
-            foo.messageBox(title, 3);
-            foo.Show();
+            WindowBox windowBox = new WindowBox();
+            windowBox.messageBox(title, WindowBox.WINDOW_BOX_COPYRIGHT);
+            windowBox.Show();
         }
 
         public void product_update()
         {
-            WindowBox foo = new WindowBox();
-            int franswer = license.checkUpdate(urlUpdate, currentVersion);
-            if (franswer == 10)
+            WindowBox windowBox = new WindowBox();
+            int answer = license.checkUpdate(urlUpdate, currentVersion);
+            if (answer == License.UPDATE_TO_UPDATE)
             {
-                foo.messageBox("Update", Properties.Resources.update_to_update, 2);
+                windowBox.messageBox("Update", Properties.Resources.update_to_update, WindowBox.WINDOW_BOX_INFO);
                 Debug.WriteLine("Start " + downloadUri);
                 System.Diagnostics.Process.Start(new ProcessStartInfo(downloadUri));
                 
             }
-            else if (franswer == 11)
+            else if (answer == License.UPDATE_UPDATED)
             {
-                foo.messageBox("Update", Properties.Resources.update_updated, 2);
+                windowBox.messageBox("Update", Properties.Resources.update_updated, WindowBox.WINDOW_BOX_INFO);
 
             }
             else
             {
-                foo.messageBox("Update", Properties.Resources.update_error, 1);
+                windowBox.messageBox("Update", Properties.Resources.update_error, WindowBox.WINDOW_BOX_ERROR);
 
             }
 
-            foo.Show();
+            windowBox.Show();
         }
         public void setRegistration(String action)
         {
@@ -1477,11 +1470,11 @@ namespace BriveVel
         internal void new_Keyboard()
         {
             resetRetro();
-            KeyboardSerialized rows1 = new KeyboardSerialized();
-            rows1.nbKeyByRows = 10;
-            rows1.retro = 15;
-            keyboardList.Insert(indexKB, rows1);
-            rows1.rows2 = new KeyDefinitionSerialized[1];
+            KeyboardSerialized keyboard = new KeyboardSerialized();
+            keyboard.nbKeyByRows = 10;
+            keyboard.retro = 15;
+            keyboardList.Insert(indexKB, keyboard);
+            keyboard.rows2 = new KeyDefinitionSerialized[1];
             KeyDefinitionSerialized krow = new KeyDefinitionSerialized();
 
 
@@ -1489,7 +1482,7 @@ namespace BriveVel
             krow.values = new String[] { "a", "A" };
             krow.keytype = Key.KEYTYPE_STANDARD;
             
-            rows1.rows2[0] = krow;
+            keyboard.rows2[0] = krow;
             
             InitializeKeys(wrappanel);
             undoRetro();
