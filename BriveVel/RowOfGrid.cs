@@ -19,21 +19,21 @@ namespace BriveVel
         /// </summary>
         public int row = -1;
         public int column = -1;
-        TextBlock textboxnitems;
+        TextBlock nbItems;
         public int keyType;
         public Key key;
         public TextBox tblv,tbls,tbuv,tbus;
-        public TextBlock l;
+        public TextBlock label;
         /// <summary>
         /// Set only by insertKey. It makes add insert cells at their index instead of appending
         /// them.
         /// </summary>
         bool modeInsert;
         UIControl uicontrol;
-        public RowOfGrid(Grid grid, TextBlock textboxnitems,UIControl uicontrol):base()
+        public RowOfGrid(Grid grid, TextBlock nbItems,UIControl uicontrol):base()
         {
             this.grid=grid;
-            this.textboxnitems=textboxnitems;
+            this.nbItems=nbItems;
             this.uicontrol=uicontrol;
         }
         /// <summary>
@@ -42,10 +42,10 @@ namespace BriveVel
         /// </summary>
         private Image addMenuImage(string imagename)
         {
-            Image startIcon = new Image();
-            startIcon.Width = 16;
+            Image icon = new Image();
+            icon.Width = 16;
             Uri resourceUri = new Uri("/BriveVel;component/images/" + imagename, UriKind.Relative);
-            startIcon.Source = new System.Windows.Media.Imaging.BitmapImage(resourceUri);
+            icon.Source = new System.Windows.Media.Imaging.BitmapImage(resourceUri);
             if (File.Exists("images/" + imagename))
             {
                 Image ret=new Image();
@@ -58,7 +58,7 @@ namespace BriveVel
                 ret.MaxWidth = 16;
                 return ret;
             }
-            return startIcon;
+            return icon;
         }
         private void changeStyle(object el, RoutedEventArgs e)
         {
@@ -80,21 +80,21 @@ namespace BriveVel
         {
             this.key = k;
             Style mystyle = (Style)Application.Current.FindResource("myTableTextBlock");
-            l = new TextBlock();
-            l.Style = mystyle;
-            l.Text = k.toString();
+            label = new TextBlock();
+            label.Style = mystyle;
+            label.Text = k.toString();
             keyType = k.getKeyType();
             // The highlight set on right-click is reset only by replace.
-            l.MouseRightButtonDown += new System.Windows.Input.MouseButtonEventHandler(changeStyle);
+            label.MouseRightButtonDown += new System.Windows.Input.MouseButtonEventHandler(changeStyle);
             ContextMenu cm = new ContextMenu();
             MenuItem menuEditRemove = new MenuItem();
-            menuEditRemove.Icon = addMenuImage("cancel.png"); ;
+            menuEditRemove.Icon = addMenuImage("cancel.png");
             menuEditRemove.Click += new RoutedEventHandler(RemoveElem);
             menuEditRemove.Header = Properties.Resources.edit_menu_remove;
             cm.Items.Add(menuEditRemove);
             cm.Items.Add(new Separator());
             MenuItem menuEditInsert = new MenuItem();
-            menuEditInsert.Icon = addMenuImage("list-add.png"); ;
+            menuEditInsert.Icon = addMenuImage("list-add.png");
             menuEditInsert.Click += new RoutedEventHandler(InsertElem);
             menuEditInsert.Header = Properties.Resources.edit_menu_insert;
             cm.Items.Add(menuEditInsert);
@@ -195,8 +195,8 @@ namespace BriveVel
             menuEditImpr.Header = Properties.Resources.edit_menu_replace_impr;
             menuEditMore.Items.Add(menuEditImpr);
             cm.Items.Add(menuEditMore);
-            l.ContextMenu = cm;
-            add(row,column,l);           
+            label.ContextMenu = cm;
+            add(row,column,label);           
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace BriveVel
         {
             // Counts five children per row and leaves one row's worth out, so 30 children give "#5
             // Items". Integer division rounds down mid-row, so 27 children give "#4 Items".
-            textboxnitems.Text = "#" + ((grid.Children.Count / 5) - 1).ToString() + " Items";
+            nbItems.Text = "#" + ((grid.Children.Count / 5) - 1).ToString() + " Items";
         }
         private void InsertElem(Object sender, RoutedEventArgs e)
         {
@@ -284,16 +284,15 @@ namespace BriveVel
             // The new key keeps this key's sender and shows "?" for both values until edited.
             Key k = new Key(aks, new string[2] { "?", "?" }, new string[2] { "?", "?" }, null);
             int row = Grid.GetRow(elem);
-            RowOfGrid g=new RowOfGrid(this.grid,this.textboxnitems,this.uicontrol);
+            RowOfGrid newRow=new RowOfGrid(this.grid,this.nbItems,this.uicontrol);
             // Starting at this row's own index moves this row and every later cell down one row.
             // The new row then takes this row's old number and appears above it.
             for (int i = selectItem; i < grid.Children.Count; i++)
             {
                 UIElement ui = grid.Children[i];
-                int rower = Grid.GetRow(ui);
-                Grid.SetRow(ui, rower + 1);
+                Grid.SetRow(ui, Grid.GetRow(ui) + 1);
             }
-            g.insertKey(row, k);
+            newRow.insertKey(row, k);
         }
         /// <summary>
         /// Removes this row's five cells. Each RemoveAt shifts the rest down, so the same index
@@ -358,10 +357,10 @@ namespace BriveVel
             el.keyType = keytype;
             System.Diagnostics.Debug.WriteLine("el=>" + el.ToString());
             el.key.setKeyType(keytype);
-            l.Text = el.key.toString();
+            label.Text = el.key.toString();
             string[] sv = el.key.getValues();
             string[] ssv = el.key.getSentValues();
-            restoreStyle(l, null);
+            restoreStyle(label, null);
             // The box references are set only once addTB has run for columns 1 to 4. Before that,
             // only the label changes.
             if (el.tbls != null && el.tblv != null && el.tbus != null && el.tbuv != null)
@@ -434,26 +433,26 @@ namespace BriveVel
             }
             else
             {
-                Border b12 = new Border();
-                b12.Padding = new Thickness(0);
-                b12.Child = elem;
+                Border cell = new Border();
+                cell.Padding = new Thickness(0);
+                cell.Child = elem;
                 if (column == 4)
-                    b12.Style = (Style)Application.Current.FindResource("myTableTDR");
+                    cell.Style = (Style)Application.Current.FindResource("myTableTDR");
                 else
-                    b12.Style = (Style)Application.Current.FindResource("myTableTDN");
+                    cell.Style = (Style)Application.Current.FindResource("myTableTDN");
                 if (!this.modeInsert)
                 {
-                    grid.Children.Add(b12);
+                    grid.Children.Add(cell);
                 }
                 else
                 {
                     // In insert mode this overrides the style chosen above, so every inserted cell
                     // uses the insert style.
-                    b12.Style = (Style)Application.Current.FindResource("myTableTDInsert");
-                    grid.Children.Insert((row-1) * 5 + column, b12);
+                    cell.Style = (Style)Application.Current.FindResource("myTableTDInsert");
+                    grid.Children.Insert((row-1) * 5 + column, cell);
                 }
-                Grid.SetColumn(b12, column);
-                Grid.SetRow(b12, row);
+                Grid.SetColumn(cell, column);
+                Grid.SetRow(cell, row);
             }
             // Runs after every cell, so the count is refreshed five times per row.
             updateNitem();
