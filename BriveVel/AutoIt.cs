@@ -21,20 +21,17 @@ namespace BriveVel
         /// </summary>
         public void send(String keys, Boolean flag)
         {
-            AutoItX3Lib.IAutoItX3 aux3 = au3;
-            aux3.Send(keys, Convert.ToInt32(flag));
+            au3.Send(keys, Convert.ToInt32(flag));
         }
 
         public static void WinActivate(String title, String text)
         {
-            AutoItX3Lib.IAutoItX3 aux3 = au3;
-            aux3.WinActivate(title, text);
+            au3.WinActivate(title, text);
 
         }
         public static int WinWait(String title, String text, int timeoutSecondes)
         {
-            AutoItX3Lib.IAutoItX3 aux3 = au3;
-            return aux3.WinWait(title, text, timeoutSecondes);
+            return au3.WinWait(title, text, timeoutSecondes);
 
         }
 

@@ -79,7 +79,7 @@ New StackPanel with a black border written in normal letter with a possible sub-
         /// <summary>
         /// This is a fixed width and does not follow WIDTH when keys are resized.
         /// </summary>
-        private static int SPACEWITDH = 150;
+        private static int SPACEWIDTH = 150;
 
         public static int WIDTH = 30;
         public static int HEIGHT = 30;
@@ -126,7 +126,7 @@ New StackPanel with a black border written in normal letter with a possible sub-
          */
         String[] ksvalues;
 
-        TextBlock txt2;
+        TextBlock label;
 
         Border bd;
 
@@ -146,8 +146,8 @@ New StackPanel with a black border written in normal letter with a possible sub-
         /// </summary>
         public bool increaseSize()
         {
-            int _WIDTH = WIDTH + STEPSIZE;
-            double rap = (_WIDTH) / 30.0;
+            int newWidth = WIDTH + STEPSIZE;
+            double rap = (newWidth) / 30.0;
             if (WIDTH < 50)
             {
                 if (WIDTH > 40)
@@ -161,7 +161,7 @@ New StackPanel with a black border written in normal letter with a possible sub-
 
                 }
                 CORNERSIZE = (int)(rap * 5);
-                WIDTH = HEIGHT = _WIDTH;
+                WIDTH = HEIGHT = newWidth;
                 return true;
             }
             return false;
@@ -203,8 +203,8 @@ New StackPanel with a black border written in normal letter with a possible sub-
         /// </summary>
         public bool decreaseSize()
         {
-            int _WIDTH = WIDTH - STEPSIZE;
-            double rap = (_WIDTH) / 30.0;
+            int newWidth = WIDTH - STEPSIZE;
+            double rap = (newWidth) / 30.0;
             if (WIDTH > 28 && rap > 0)
             {
                 if (WIDTH > 40)
@@ -217,7 +217,7 @@ New StackPanel with a black border written in normal letter with a possible sub-
 
                 }
                 CORNERSIZE = (int)(rap * 5);
-                WIDTH = HEIGHT = _WIDTH;
+                WIDTH = HEIGHT = newWidth;
                 return true;
             }
             return false;
@@ -243,7 +243,7 @@ New StackPanel with a black border written in normal letter with a possible sub-
             if (keyType == KEYTYPE_SPACE)
             {
 
-                this.Width = SPACEWITDH;
+                this.Width = SPACEWIDTH;
                 this.values = new String[] { " " };
                 this.ksvalues = null;
             }
@@ -584,23 +584,23 @@ New StackPanel with a black border written in normal letter with a possible sub-
             bd.Height = Height - 4;
 
 
-            txt2 = new TextBlock();
-            txt2.FontFamily = new System.Windows.Media.FontFamily("Arial Unicode MS");
-            txt2.Foreground = Brushes.Black;
-            txt2.SetValue(Control.HorizontalContentAlignmentProperty, System.Windows.HorizontalAlignment.Center);
-            txt2.SetValue(Control.VerticalContentAlignmentProperty, VerticalAlignment.Center);
-            txt2.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
-            txt2.VerticalAlignment = System.Windows.VerticalAlignment.Center;
-            txt2.FontSize = this.fontSize;
-            if (WIDTH > 40) txt2.FontWeight = FontWeights.ExtraBold;
-            else if (WIDTH >= 30) txt2.FontWeight = FontWeights.Bold;
-            else txt2.FontWeight = FontWeights.Normal;
+            label = new TextBlock();
+            label.FontFamily = new System.Windows.Media.FontFamily("Arial Unicode MS");
+            label.Foreground = Brushes.Black;
+            label.SetValue(Control.HorizontalContentAlignmentProperty, System.Windows.HorizontalAlignment.Center);
+            label.SetValue(Control.VerticalContentAlignmentProperty, VerticalAlignment.Center);
+            label.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
+            label.VerticalAlignment = System.Windows.VerticalAlignment.Center;
+            label.FontSize = this.fontSize;
+            if (WIDTH > 40) label.FontWeight = FontWeights.ExtraBold;
+            else if (WIDTH >= 30) label.FontWeight = FontWeights.Bold;
+            else label.FontWeight = FontWeights.Normal;
             if (this.values != null && this.values.Length > 0)
             {
                 // num stays -1 when there is no label. MouseDownHandler then sends nothing for a
                 // standard press.
                 this.num = 0;
-                txt2.Text = this.values[this.num];
+                label.Text = this.values[this.num];
             }
 
 
@@ -617,7 +617,7 @@ New StackPanel with a black border written in normal letter with a possible sub-
                 Mouse.AddMouseDownHandler(this, MouseDownHandler);
             }
 
-            bd.Child = txt2;
+            bd.Child = label;
 
             this.Children.Add(bd);
         }
@@ -639,7 +639,7 @@ New StackPanel with a black border written in normal letter with a possible sub-
             if (num >= 0 && values != null && values.Length > 0 && num < values.Length)
             {
                 this.num = num;
-                txt2.Text = values[num];
+                label.Text = values[num];
             }
 
         }
@@ -672,11 +672,11 @@ New StackPanel with a black border written in normal letter with a possible sub-
             }
             if (i >= (nbstep / 2))
             {
-                txt2.FontSize -= 3;
+                label.FontSize -= 3;
             }
             else
             {
-                txt2.FontSize += 3;
+                label.FontSize += 3;
             }
         }
 
@@ -888,7 +888,6 @@ New StackPanel with a black border written in normal letter with a possible sub-
             else
             {
                 Debug.WriteLine("Send: " + value);
-                Debug.WriteLine("Send: " + value);
                 if (repeat) { this.startRepeat(value, basevalue, translate); }
                 else
                 {
@@ -932,8 +931,8 @@ New StackPanel with a black border written in normal letter with a possible sub-
            
             Debug.WriteLine(string.Format("{0:yyyy/M/d HH:mm:ss}", DateTime.Now) + "." + DateTime.Now.Millisecond + ": startRepeat: repeat => (" + repeat + ") isRepeatFree=" + noRepetitionKey + " for" + _senddata);
             // The repeat runs off the UI thread so that the sleeps do not block the window.
-            var thread1 = new Thread(new ThreadStart(this.loopRepeat));
-            thread1.Start();
+            var thread = new Thread(new ThreadStart(this.loopRepeat));
+            thread.Start();
              
         }
         public void loopRepeat()
