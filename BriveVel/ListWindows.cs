@@ -23,10 +23,10 @@ namespace BriveVel
         private ArrayList hwnds;
 
 
-        IntPtr hwndf;
+        IntPtr hwndFirst;
         [DllImport("user32.dll")]
         static extern IntPtr GetForegroundWindow();
-        IntPtr currenthwndf;
+        IntPtr hwndForeground;
 
 
 
@@ -59,14 +59,14 @@ namespace BriveVel
 
 
 
-            currenthwndf = GetForegroundWindow();
-            hwndf = currenthwndf;
+            hwndForeground = GetForegroundWindow();
+            hwndFirst = hwndForeground;
             CallBackPtr cbp = new CallBackPtr(_getFirst);
             EnumWindows(cbp, 0);
 
 
 
-            return (hwndf);
+            return (hwndFirst);
         }
 
 
@@ -75,7 +75,7 @@ namespace BriveVel
         // function MUST be inside a class (doesn't work otherwise, because of CallBackPtr thingy)
         private bool _getFirst(IntPtr hwnd, int lParam)
         {
-            if (currenthwndf == hwnd)
+            if (hwndForeground == hwnd)
             {
                 canBeSet = true;
                 return (true);
@@ -94,7 +94,7 @@ namespace BriveVel
                     {
                         if (canBeSet)
                         {
-                            hwndf = hwnd;
+                            hwndFirst = hwnd;
                             return false;
                         }
                         else

@@ -13,7 +13,7 @@ namespace BriveVel.keyboard
     /// </summary>
     public class MABuildKeyboard : INotifyPropertyChanged
     {
-        private PropertyChangedEventHandler h;
+        private PropertyChangedEventHandler propertyChanged;
 
         /// <summary>
         /// Static, so every MABuildKeyboard instance shares one key list and one shift state.
@@ -42,25 +42,25 @@ namespace BriveVel.keyboard
             // between.
             add
             {
-                PropertyChangedEventHandler current = this.h;
+                PropertyChangedEventHandler current = this.propertyChanged;
                 PropertyChangedEventHandler previous;
                 do
                 {
                     previous = current;
                     PropertyChangedEventHandler combined = (PropertyChangedEventHandler)Delegate.Combine(previous, value);
-                    current = Interlocked.CompareExchange(ref this.h, combined, previous);
+                    current = Interlocked.CompareExchange(ref this.propertyChanged, combined, previous);
                 }
                 while (current != previous);
             }
             remove
             {
-                PropertyChangedEventHandler current = this.h;
+                PropertyChangedEventHandler current = this.propertyChanged;
                 PropertyChangedEventHandler previous;
                 do
                 {
                     previous = current;
                     PropertyChangedEventHandler combined = (PropertyChangedEventHandler)Delegate.Remove(previous, value);
-                    current = Interlocked.CompareExchange(ref this.h, combined, previous);
+                    current = Interlocked.CompareExchange(ref this.propertyChanged, combined, previous);
                 }
                 while (current != previous);
             }
@@ -190,7 +190,7 @@ namespace BriveVel.keyboard
 
         protected void OnPropertyChanged()
         {
-            PropertyChangedEventHandler handler = this.h;
+            PropertyChangedEventHandler handler = this.propertyChanged;
             if (handler != null)
             {
                 // Raised with null event args, so handlers must not read PropertyName.
@@ -270,7 +270,7 @@ namespace BriveVel.keyboard
         /// widths 40, 40, 80, 40, the first run gives 160; the last key alone is a partial run and
         /// never counted. keyByRow must not be 0, because the modulo would divide by zero.
         /// </summary>
-        private void reinitWidth(WrapPanel keysRow1)
+        private void reinitWidth(WrapPanel keysPanel)
         {
             double maxWidthGroup = 0;
             double widthGroup = 0;
@@ -292,18 +292,18 @@ namespace BriveVel.keyboard
                 }
             }
 
-            keysRow1.Width = maxWidthGroup;
+            keysPanel.Width = maxWidthGroup;
         }
 
-        internal void AddToWrapPanel(WrapPanel keysRow1)
+        internal void AddToWrapPanel(WrapPanel keysPanel)
         {
             // The width must be set before nbRows runs, because nbRows divides by it.
-            keysRow1.Width = keyByRow * Key.WIDTH;
+            keysPanel.Width = keyByRow * Key.WIDTH;
             foreach (Key b in keysList)
             {
-                keysRow1.Children.Add(b);
+                keysPanel.Children.Add(b);
             }
-            keysRow1.Height = nbRows(keysRow1) * Key.HEIGHT;
+            keysPanel.Height = nbRows(keysPanel) * Key.HEIGHT;
 
         }
 
@@ -312,7 +312,7 @@ namespace BriveVel.keyboard
         /// Rounds the total key width up to whole panel widths. For example, a total of 1050 on a
         /// panel 500 wide gives 2 with 50 left over, so 3 rows.
         /// </summary>
-        public int nbRows(WrapPanel keysRow1)
+        public int nbRows(WrapPanel keysPanel)
         {
             // total width for all keys
             double totalWidth = 0;
@@ -322,26 +322,26 @@ namespace BriveVel.keyboard
             }
 
             // total width / key panel width 
-            int oset = (int)(totalWidth / keysRow1.Width);
-            if (totalWidth % keysRow1.Width != 0)
+            int rows = (int)(totalWidth / keysPanel.Width);
+            if (totalWidth % keysPanel.Width != 0)
             {
-                oset += 1;
+                rows += 1;
             }
 
-            return oset;
+            return rows;
         }
 
-        internal void RemoveToWrapPanel(WrapPanel keysRow1)
+        internal void RemoveToWrapPanel(WrapPanel keysPanel)
         {
             foreach (Key b in keysList)
             {
-                keysRow1.Children.Remove(b);
+                keysPanel.Children.Remove(b);
 
             }
             // Leaves the panel one row high and zero wide. It also empties the shared list, so
             // later Add calls start a fresh keyboard.
-            keysRow1.Height = Key.HEIGHT;
-            keysRow1.Width = 0;
+            keysPanel.Height = Key.HEIGHT;
+            keysPanel.Width = 0;
             keysList.RemoveRange(0, keysList.Count);
         }
 
