@@ -52,7 +52,7 @@ namespace BriveVel
       }
 
       // initialisation de systray
-      Systray t = new Systray(uiControl);
+      Systray systray = new Systray(uiControl);
     }
 
     private void changeCurrentDir()
@@ -117,31 +117,31 @@ namespace BriveVel
 
     private void image_gotFocus(object sender, RoutedEventArgs e)
     {
-      WrapPanel wpSystray = (WrapPanel)sender;
+      WrapPanel wpButton = (WrapPanel)sender;
 
       // Only WrapPanel children change: each grows by 2 and loses its 2-unit margin.
       // image_lostFocus must undo exactly this, or repeated hovers make the buttons drift in size.
-      for(int i=0 ; i < wpSystray.Children.Count ; ++i){
-        if(wpSystray.Children[i].DependencyObjectType.Name=="WrapPanel")
+      for(int i=0 ; i < wpButton.Children.Count ; ++i){
+        if(wpButton.Children[i].DependencyObjectType.Name=="WrapPanel")
         {
-          WrapPanel wpKey = (WrapPanel)wpSystray.Children[i];
-          wpKey.Width=wpKey.Width+2;
-          wpKey.Height=wpKey.Height+2;
-          wpKey.Margin=new Thickness(0,0,0,0);
+          WrapPanel wpIcon = (WrapPanel)wpButton.Children[i];
+          wpIcon.Width=wpIcon.Width+2;
+          wpIcon.Height=wpIcon.Height+2;
+          wpIcon.Margin=new Thickness(0,0,0,0);
         }
       }
     }
 
     private void image_lostFocus(object sender, RoutedEventArgs e)
     {
-      WrapPanel wpSystray = (WrapPanel)sender;
-      for(int i=0 ; i < wpSystray.Children.Count ; ++i){
-        if(wpSystray.Children[i].DependencyObjectType.Name=="WrapPanel")
+      WrapPanel wpButton = (WrapPanel)sender;
+      for(int i=0 ; i < wpButton.Children.Count ; ++i){
+        if(wpButton.Children[i].DependencyObjectType.Name=="WrapPanel")
         {
-          WrapPanel wpKey = (WrapPanel)wpSystray.Children[i];
-          wpKey.Width=wpKey.Width-2;
-          wpKey.Height=wpKey.Height-2;
-          wpKey.Margin=new Thickness(2,2,2,2);
+          WrapPanel wpIcon = (WrapPanel)wpButton.Children[i];
+          wpIcon.Width=wpIcon.Width-2;
+          wpIcon.Height=wpIcon.Height-2;
+          wpIcon.Margin=new Thickness(2,2,2,2);
         }
       }
     }

@@ -82,23 +82,23 @@ namespace BriveVel
         /// </summary>
         private void setImage(int typeImage)
         {
-            Image i;
+            Image image;
             if (typeImage == WINDOW_BOX_ERROR)
             {
-                i = addImage("cancel.png", 24);
+                image = addImage("cancel.png", 24);
 
             }
             else if (typeImage == WINDOW_BOX_WARNING)
             {
-                i = addImage("help.png", 24);
+                image = addImage("help.png", 24);
 
             }
             else
             {
-                i = addImage("warning.png", 24);
+                image = addImage("warning.png", 24);
 
             }
-            stackPanelBox.Children.Add(i);
+            stackPanelBox.Children.Add(image);
 
         }
 
@@ -121,15 +121,15 @@ namespace BriveVel
             richTextBox.Height = 0;
             wpCopyright.Height = 0;
 
-            TextBlock t = new TextBlock();
-            t.Text = message;
+            TextBlock textBlock = new TextBlock();
+            textBlock.Text = message;
 
-            t.TextAlignment = System.Windows.TextAlignment.Left;
-            t.Margin = new Thickness(5, 0, 0, 0);
+            textBlock.TextAlignment = System.Windows.TextAlignment.Left;
+            textBlock.Margin = new Thickness(5, 0, 0, 0);
 
             setImage(typeImage);
 
-            stackPanelBox.Children.Add(t);
+            stackPanelBox.Children.Add(textBlock);
 
         }
 
@@ -143,8 +143,8 @@ namespace BriveVel
             Image imgNew = new Image();
 
             imgNew.Width = width;
-            Uri s = new Uri("/BriveVel;component/images/" + imagename, UriKind.Relative);
-            imgNew.Source = new BitmapImage(s);
+            Uri resourceUri = new Uri("/BriveVel;component/images/" + imagename, UriKind.Relative);
+            imgNew.Source = new BitmapImage(resourceUri);
 
             if (File.Exists("images/" + imagename))
             {

@@ -48,14 +48,14 @@ namespace MAsetup
         {
             try
             {
-                ProcessStartInfo PSI = new ProcessStartInfo(s);
+                ProcessStartInfo psi = new ProcessStartInfo(s);
                 Console.WriteLine("s=" + s);
-                PSI.RedirectStandardOutput = true;
-                PSI.Arguments = arguments;
-                PSI.UseShellExecute = false;
+                psi.RedirectStandardOutput = true;
+                psi.Arguments = arguments;
+                psi.UseShellExecute = false;
                 // The child is not waited on, so registration may still be running when this
                 // program exits, and its exit code is never checked.
-                Process.Start(PSI);
+                Process.Start(psi);
             }
             catch (Exception e)
             {
