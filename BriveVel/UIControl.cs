@@ -1206,7 +1206,7 @@ namespace BriveVel
 
         public Boolean ReadXML()
         {
-            Boolean blnSucess = true;
+            Boolean success = true;
             try
             {
                 XmlSerializer reader = new XmlSerializer(typeof(KeyboardSerialized));
@@ -1234,10 +1234,10 @@ namespace BriveVel
             catch (Exception ex)
             {
                 Debug.WriteLine("WARNING: " + ex.Message); // Verifiez le fichier
-                blnSucess = false;
+                success = false;
             }
 
-            return blnSucess;
+            return success;
         }
         /// <summary>
         /// Note work if keyboard are initialized !!!
@@ -1247,7 +1247,7 @@ namespace BriveVel
         private Boolean do_import(String filename)
         {
             resetRetro();
-            Boolean blnSucess = true;
+            Boolean success = true;
             KeyboardsExported keyboardsExported = new KeyboardsExported();
             
             XmlSerializer reader = new XmlSerializer(typeof(KeyboardsExported));
@@ -1269,13 +1269,13 @@ namespace BriveVel
             catch (Exception ex)
             {
                 Debug.WriteLine("ERROR " + ex.Message); // Verifiez le fichier
-                blnSucess = false;
+                success = false;
             }
             Debug.WriteLine("File " + filename);
 
             InitializeKeys(wrappanel);
             undoRetro();
-            return blnSucess;
+            return success;
         }
         internal void import_Keyboard()
         {
@@ -1314,7 +1314,7 @@ namespace BriveVel
                 keyboardsExported.keyboards[i] = (KeyboardSerialized)keyboardList[i];
             }
                 
-            Boolean blnSucess = true;
+            Boolean success = true;
             try
             {
                 XmlSerializer writer = new XmlSerializer(typeof(KeyboardsExported));
@@ -1325,9 +1325,9 @@ namespace BriveVel
             catch (Exception ex)
             {
                 Debug.WriteLine(ex.Message);
-                blnSucess = false;
+                success = false;
             }
-            return blnSucess;
+            return success;
         }
         internal void export_Keyboard()
         {
