@@ -627,9 +627,9 @@ New StackPanel with a black border written in normal letter with a possible sub-
 
             // The copy is rebuilt from the stored arrays, and setKeyType then re-applies the
             // type's fixed width and values.
-            Key b = new Key(this.ks, this.values, this.ksvalues, this.action);
-            b.setKeyType(this.keyType);
-            return b;
+            Key copy = new Key(this.ks, this.values, this.ksvalues, this.action);
+            copy.setKeyType(this.keyType);
+            return copy;
 
         }
 
@@ -754,10 +754,10 @@ New StackPanel with a black border written in normal letter with a possible sub-
         void MouseDownHandler(object sender, MouseButtonEventArgs e)
         {
             
-            MyEffect my = new MyEffect();
-            Action<int, int> action = showEffect;
+            MyEffect myEffect = new MyEffect();
+            Action<int, int> effect = showEffect;
             // The flash is started asynchronously first, so it runs while the key is sent.
-            my.MyEffectAsync(10, this, action);
+            myEffect.MyEffectAsync(10, this, effect);
             
             // These keys send nothing here, and their effect comes only from action.
             if (keyType == KEYTYPE_SHIFT || keyType == KEYTYPE_SPECIFIC || keyType == KEYTYPE_ALT || keyType == KEYTYPE_WINDOW || keyType == KEYTYPE_ALT_CTRL || keyType == KEYTYPE_CTRL)

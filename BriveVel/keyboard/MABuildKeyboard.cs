@@ -277,10 +277,10 @@ namespace BriveVel.keyboard
 
             int cpt = 0;
             // calc nb keys by row
-            foreach (Key b in keysList)
+            foreach (Key key in keysList)
             {
                 cpt++;
-                widthGroup += b.Width;
+                widthGroup += key.Width;
                 if (cpt % keyByRow == 0)
                 {
                     // Max width for 1 row
@@ -299,9 +299,9 @@ namespace BriveVel.keyboard
         {
             // The width must be set before nbRows runs, because nbRows divides by it.
             keysPanel.Width = keyByRow * Key.WIDTH;
-            foreach (Key b in keysList)
+            foreach (Key key in keysList)
             {
-                keysPanel.Children.Add(b);
+                keysPanel.Children.Add(key);
             }
             keysPanel.Height = nbRows(keysPanel) * Key.HEIGHT;
 
@@ -316,9 +316,9 @@ namespace BriveVel.keyboard
         {
             // total width for all keys
             double totalWidth = 0;
-            foreach (Key b in keysList)
+            foreach (Key key in keysList)
             {
-                totalWidth += b.Width;
+                totalWidth += key.Width;
             }
 
             // total width / key panel width 
@@ -333,9 +333,9 @@ namespace BriveVel.keyboard
 
         internal void RemoveToWrapPanel(WrapPanel keysPanel)
         {
-            foreach (Key b in keysList)
+            foreach (Key key in keysList)
             {
-                keysPanel.Children.Remove(b);
+                keysPanel.Children.Remove(key);
 
             }
             // Leaves the panel one row high and zero wide. It also empties the shared list, so
